@@ -216,11 +216,6 @@ namespace TZIDC_DOCUIP.BL.Views
                 throw new FdiException();
             }
 
-            if (this._UipState == UipState.DeActive)
-            {
-                throw new FdiException();
-            }
-
             // This body runs on a thread-pool thread, so Init returns, marks the UIP Active and
             // opens the page before the device model, logger and close callback are assigned;
             // until then those fields are null.
