@@ -246,11 +246,13 @@ namespace TZIDC_DOCUIP.BL.Views
                 this.Dispatcher.Invoke(() =>
                 {
                     result = this._DeviceModel.Initialize();
-                    // The GUI task is started before result is checked, so the view is built even
-                    // when Initialize returned false. InitializeGUI marshals back to the
-                    // dispatcher and runs only after this Invoke has released the UI thread.
-                    Task.Factory.StartNew(() => { this.InitializeGUI(); }
-                    );
+                    // The GUI is built only when the model has initialized. InitializeGUI marshals
+                    // back to the dispatcher and runs only after this Invoke has released the UI thread.
+                    if (result)
+                    {
+                        Task.Factory.StartNew(() => { this.InitializeGUI(); }
+                        );
+                    }
                 });
                 // On failure communication is never enabled and SystemGuiLabel stays unset.
                 if (!result)
