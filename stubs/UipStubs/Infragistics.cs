@@ -1,5 +1,5 @@
 // Stand-in for the Infragistics data grid, which no registry serves: XamDataGrid is a plain WPF DataGrid,
-// mapped to the XAML namespace that 001's FDIUIControl.xaml imports.
+// mapped to the XAML namespace that TZIDC_DOCUIP/FDIUIControl.xaml imports.
 using System.Windows.Markup;
 
 [assembly: XmlnsDefinition("http://infragistics.com/DataPresenter", "Infragistics.Windows.DataPresenter")]
